@@ -254,12 +254,14 @@ public class LevelSelection : MonoBehaviour {
 	{
 		if(pageNo==1)
 		{
-			
+			page1.SetActive(true);
+			page2.SetActive(false);
 		}
 		
 		if(pageNo==2)
 		{
-			
+			page1.SetActive(false);
+			page2.SetActive(true);
 		}
 		
 		
