@@ -49,9 +49,8 @@ public class LevelSelection : MonoBehaviour {
 			unlockLevelNum = PlayerPrefs.GetInt("UnlockedLevel");
 		}
 
-		// Plays the child animation on each unlocked button; Levels needs at least UnlockedLevel
-		// entries or indexing throws.
-		for(int i=0;i<PlayerPrefs.GetInt("UnlockedLevel");i++)
+		// Plays the child animation on each unlocked button, up to the buttons there are.
+		for(int i=0;i<PlayerPrefs.GetInt("UnlockedLevel") && i<Levels.Length;i++)
 		{
 			Levels[i].transform.GetChild(0).GetComponent<Animation>().Play();
 		}
