@@ -11,6 +11,7 @@ public static class Scenes
 		Engine.Builders ["Menu"] = Menu;
 		Engine.Builders ["VehicleSelection"] = () => Obj ("car").AddComponent<rotateCar> ();
 		Engine.Builders ["LevelSelection"] = LevelSelect;
+		Engine.Builders ["Level1"] = () => Level (Bus);
 	}
 
 	static GameObject Obj (string name, GameObject parent = null, float x = 0, float y = 0, float z = 0, bool active = true, string tag = "Untagged")
@@ -84,5 +85,77 @@ public static class Scenes
 		ls.RaceLeftText = Obj ("RaceLeftText", root).AddComponent<TextMesh> ();
 		for (int i = 0; i < 3; i++)
 			Obj ("race" + i, ls.RaceLeftText.gameObject).AddComponent<SpriteRenderer> ();
+	}
+
+	// The prefabs CanvasInstatiator and Instantiator put in; the blank ones are placeholders.
+	static void Interface ()
+	{
+		Engine.Prefab ("Prefabs/Canvas", () => {
+			var canvas = Obj ("Canvas");
+			var controls = Obj ("BusCanvas", canvas);
+			foreach (var control in new [] { "Brake", "Gas", "View", "Steering" })
+				Obj (control, controls);
+			Obj ("life", canvas).AddComponent<Text> ().text = "5";
+			Obj ("time", canvas).AddComponent<Text> ();
+			var fader = Obj ("ScreenFader", canvas);
+			fader.AddComponent<Image> ().color = new Color (0, 0, 0, 0);
+			fader.AddComponent<ScreenFader> ();
+			return canvas;
+		});
+		Engine.Prefab ("Prefabs/UIController", () => {
+			var ui = Obj ("UIController");
+			ui.AddComponent<UITriger> ();
+			Obj ("Win", ui, active: false);
+			Obj ("Lose", ui, active: false);
+			return ui;
+		});
+		foreach (var blank in new [] { "CanvasCam", "EventSystem", "Ground Material Manager", "Main Camera" })
+			Engine.Prefab ("Prefabs/" + blank, () => new GameObject (blank));
+		Engine.Register ("crash", new AudioClip { name = "crash" });
+	}
+
+	// A level: the vehicle under the Vehicals holder, three stops (pick, drop, then the final
+	// pick), their map dots, the map marker, the arrow, the countdown and an obstacle.
+	static void Level (System.Func<GameObject, GameObject> vehicle)
+	{
+		Interface ();
+		Obj ("Level").AddComponent<CanvasInstatiator> ();
+		vehicle (Obj ("Vehicals", tag: "Vehicals")).AddComponent<stickwith> ();
+		Obj ("MapDotPlayer");
+		var control = Obj ("GameController");
+		var stops = control.AddComponent<GameController> ().stops = new GameObject [3];
+		control.AddComponent<timer> ().totalTime = 90;
+		var map = Obj ("Map Sprites", null, 0, 500);
+		string[] kinds = { "StopTriggerPick", "StopTriggerDrop", "StopTriggerPick" };
+		for (int i = 0; i < 3; i++) {
+			stops [i] = Obj ("Stop" + (i + 1), null, i == 0 ? 0 : 100, 0, i == 2 ? 200 : 100, i == 0);
+			Box (Obj ("Trigger", stops [i], tag: kinds [i]), 10, 4, 10, true);
+			Obj ("Sign", stops [i], 6);
+			Obj ("Marker", stops [i], 0, 6);
+			Obj (stops [i].name, map, stops [i].transform.position.x, 0, stops [i].transform.position.z);
+		}
+		Obj ("Finish", stops [2].transform.GetChild (0).gameObject);
+		Obj ("arrow").AddComponent<arrow> ().goal = stops [0].transform;
+		Box (Obj ("Obstacle", null, 50, 0, 0, tag: "hit"), 4, 4, 4);
+	}
+
+	// The bus: drop and pick passenger groups as children count-3 and count-2, each with two
+	// passengers, their walk target and their parking spot; the passenger camera last.
+	static GameObject Bus (GameObject holder)
+	{
+		var bus = Obj ("Bus", holder);
+		Box (bus, 2, 2, 4);
+		bus.AddComponent<Rigidbody> ();
+		bus.AddComponent<PassengerPicker> ();
+		foreach (var name in new [] { "PassengersIn", "PassengersOut" }) {
+			var group = Obj (name, bus);
+			var walkers = new [] { Obj (name + "0", group, 0, 0, -2, false), Obj (name + "1", group, 0, 0, 2, false) };
+			var target = Obj ("Target", group, -30);
+			Obj ("Seat", group);
+			foreach (var walker in walkers)
+				walker.AddComponent<PassengerMover> ().target = target.transform;
+		}
+		Obj ("PassengerCamera", bus, 0, 3, -6, false);
+		return bus;
 	}
 }

@@ -62,4 +62,13 @@ public class LevelSelectionTests : HostTest
 		Run ("move levels -100 0 0", "wait 0.1");
 		Assert.Equal (-62.2f, Find ("levels").transform.localPosition.x);
 	}
+
+	[Fact]
+	public void LevelSelectionStaysUsableAfterTheLastLevelIsWon ()
+	{
+		PlayerPrefs.SetInt ("UnlockedLevel", 5);
+		Run ("load LevelSelection", "wait 0.1");
+		Assert.True (Playing ("level4"));
+		Assert.Contains ("loaded Level4", Run ("click 640 300", "wait 2"));
+	}
 }

@@ -39,7 +39,7 @@ namespace UnityEngine
 		public Vector3 eulerAngles {
 			get {
 				Vector3 f = this * new Vector3 (0, 0, 1), r = this * new Vector3 (1, 0, 0), u = this * new Vector3 (0, 1, 0);
-				float x = MathF.Asin (Math.Clamp (-f.y, -1, 1)), y, z = 0;
+				float x = MathF.Atan2 (-f.y, MathF.Sqrt (f.x * f.x + f.z * f.z)), y, z = 0;
 				if (Math.Abs (f.y) < 0.9999f) {
 					y = MathF.Atan2 (f.x, f.z);
 					z = MathF.Atan2 (r.y, u.y);
