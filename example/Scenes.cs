@@ -12,6 +12,9 @@ public static class Scenes
 		Engine.Builders ["VehicleSelection"] = () => Obj ("car").AddComponent<rotateCar> ();
 		Engine.Builders ["LevelSelection"] = LevelSelect;
 		Engine.Builders ["Level1"] = () => Level (Bus);
+		Engine.Builders ["Level2"] = () => Level (Tractor);
+		Engine.Builders ["Level3"] = () => Level (Truck<ObjectCounterTruck>, true);
+		Engine.Builders ["Level4"] = () => Level (Truck<ObjectCounterPickUp>, true);
 	}
 
 	static GameObject Obj (string name, GameObject parent = null, float x = 0, float y = 0, float z = 0, bool active = true, string tag = "Untagged")
@@ -114,13 +117,19 @@ public static class Scenes
 		Engine.Register ("crash", new AudioClip { name = "crash" });
 	}
 
-	// A level: the vehicle under the Vehicals holder, three stops (pick, drop, then the final
-	// pick), their map dots, the map marker, the arrow, the countdown and an obstacle.
-	static void Level (System.Func<GameObject, GameObject> vehicle)
+	// A level: the vehicle under the holder tagged Vehicals (for the trucks the prefab that
+	// Instantiator puts in), three stops (pick, drop, then the final pick), their map dots, the
+	// map marker, the arrow, the countdown and an obstacle.
+	static void Level (System.Func<GameObject, GameObject> vehicle, bool trucks = false)
 	{
 		Interface ();
-		Obj ("Level").AddComponent<CanvasInstatiator> ();
-		vehicle (Obj ("Vehicals", tag: "Vehicals")).AddComponent<stickwith> ();
+		if (trucks) {
+			Engine.Prefab ("Prefabs/Trucks", () => Holder ("Trucks", vehicle));
+			Obj ("Level").AddComponent<Instantiator> ();
+		} else {
+			Obj ("Level").AddComponent<CanvasInstatiator> ();
+			Holder ("Vehicals", vehicle);
+		}
 		Obj ("MapDotPlayer");
 		var control = Obj ("GameController");
 		var stops = control.AddComponent<GameController> ().stops = new GameObject [3];
@@ -139,13 +148,39 @@ public static class Scenes
 		Box (Obj ("Obstacle", null, 50, 0, 0, tag: "hit"), 4, 4, 4);
 	}
 
+	static GameObject Holder (string name, System.Func<GameObject, GameObject> vehicle)
+	{
+		var holder = Obj (name, tag: "Vehicals");
+		vehicle (holder).AddComponent<stickwith> ();
+		return holder;
+	}
+
+	// A vehicle's body: a solid box with a Rigidbody.
+	static GameObject Body (string name, GameObject holder)
+	{
+		var body = Obj (name, holder);
+		Box (body, 2, 2, 4);
+		body.AddComponent<Rigidbody> ();
+		return body;
+	}
+
+	// The bed behind the cab, a trigger that counts the cargo, and the cargo group over it: two
+	// items tagged goods, shown when picked.
+	static void Bed<T> (GameObject vehicle, string cargo) where T : Component, new ()
+	{
+		var bed = Obj ("Bed", vehicle, 0, 1, -4);
+		Box (bed, 3, 2, 3, true);
+		bed.AddComponent<T> ();
+		var group = Obj (cargo, vehicle, 0, 1, -4);
+		for (int i = 0; i < 2; i++)
+			Box (Obj ("Cargo" + i, group, i - 0.5f, 0, 0, false, "goods"), 0.5f, 0.5f, 0.5f);
+	}
+
 	// The bus: drop and pick passenger groups as children count-3 and count-2, each with two
 	// passengers, their walk target and their parking spot; the passenger camera last.
 	static GameObject Bus (GameObject holder)
 	{
-		var bus = Obj ("Bus", holder);
-		Box (bus, 2, 2, 4);
-		bus.AddComponent<Rigidbody> ();
+		var bus = Body ("Bus", holder);
 		bus.AddComponent<PassengerPicker> ();
 		foreach (var name in new [] { "PassengersIn", "PassengersOut" }) {
 			var group = Obj (name, bus);
@@ -157,5 +192,36 @@ public static class Scenes
 		}
 		Obj ("PassengerCamera", bus, 0, 3, -6, false);
 		return bus;
+	}
+
+	// The tractor: the physics tyres and the visual wheels RotateTractorTyre finds by name, and
+	// Goods on its bed; a trolley waits parked at 20 0 0 with its hitch TrolyJ.
+	static GameObject Tractor (GameObject holder)
+	{
+		var tractor = Body ("Tractor", holder);
+		tractor.AddComponent<TractorPicker> ();
+		tractor.AddComponent<MakeJoint> ();
+		tractor.AddComponent<RotateTractorTyre> ();
+		Obj ("BTire_RL", tractor, -1, 0, -1.5f).transform.localRotation = Quaternion.Euler (30, 0, 0);
+		Obj ("BTire_FL", tractor, -1, 0, 1.5f).transform.localRotation = Quaternion.Euler (60, 0, 0);
+		foreach (var wheel in new [] { "LB_Wheel_LOD2", "RB_Wheel_LOD2", "WL", "WR", "LF_Wheel_LOD2", "RF_Wheel_LOD2" })
+			Obj (wheel, tractor);
+		Bed<ObjectCounterTractor> (tractor, "Goods");
+		var trolley = Obj ("Trolley", Obj ("Parking", null, 20));
+		var body = trolley.AddComponent<Rigidbody> ();
+		body.isKinematic = true;
+		body.useGravity = false;
+		Box (Obj ("TrolyJ", trolley), 2, 2, 2, true);
+		return tractor;
+	}
+
+	// The truck: the bed with its counter, the cargo group as child count-2, its camera last.
+	static GameObject Truck<T> (GameObject holder) where T : Component, new ()
+	{
+		var truck = Body ("Truck", holder);
+		truck.AddComponent<TruckPicker> ();
+		Bed<T> (truck, "Cargo");
+		Obj ("TruckCamera", truck, 0, 3, -8);
+		return truck;
 	}
 }
