@@ -26,8 +26,6 @@ namespace UnityEngine
 
 		public static void Destroy (Object o)
 		{
-			if (o is Component c)
-				c.gameObject.components.Remove (c);
 			if (o is GameObject g) {
 				g.transform.parent = null;
 				foreach (var each in g.transform.Tree ().ToList ())
