@@ -35,12 +35,10 @@ namespace UnityEngine
 	{
 		internal static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)> ();
 
-		static List<Collider> Colliders () => Engine.objects.Where (g => g.activeInHierarchy).SelectMany (g => g.components.OfType<Collider> ()).ToList ();
-
 		// Overlapping pairs exchange trigger messages every frame, or a collision when they meet.
 		internal static void Step ()
 		{
-			var all = Colliders ();
+			var all = Engine.Active<Collider> ();
 			var now = new HashSet<(Collider, Collider)> ();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
@@ -69,7 +67,7 @@ namespace UnityEngine
 		{
 			hitInfo = default;
 			float best = float.MaxValue;
-			foreach (var c in Colliders ()) {
+			foreach (var c in Engine.Active<Collider> ()) {
 				float near = 0, far = float.MaxValue;
 				for (int k = 0; k < 3 && near <= far; k++) {
 					float o = ray.origin [k], d = ray.direction [k];

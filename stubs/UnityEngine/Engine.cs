@@ -79,12 +79,12 @@ namespace UnityEngine
 		public static void Frame ()
 		{
 			frame++;
-			foreach (var m in Behaviours ().Where (m => !m.started)) {
+			foreach (var m in Active<MonoBehaviour> ().Where (m => !m.started)) {
 				m.started = true;
 				m.Send ("Start");
 			}
 			Physics.Step ();
-			foreach (var m in Behaviours ().Where (m => m.started))
+			foreach (var m in Active<MonoBehaviour> ().Where (m => m.started))
 				m.Send ("Update");
 			foreach (var call in invokes.Where (i => i.at <= now + 1e-6).ToList ())
 				if (invokes.Remove (call))
@@ -92,7 +92,7 @@ namespace UnityEngine
 			foreach (var r in routines.Where (r => r.at <= now + 1e-6).ToList ())
 				if (routines.Contains (r) && !Advance (r))
 					routines.Remove (r);
-			foreach (var m in Behaviours ().Where (m => m.started))
+			foreach (var m in Active<MonoBehaviour> ().Where (m => m.started))
 				m.Send ("LateUpdate");
 			if (pending != null)
 				Load (pending);
@@ -114,7 +114,8 @@ namespace UnityEngine
 			AudioListener.volume = 1;
 		}
 
-		static List<MonoBehaviour> Behaviours () => objects.Where (g => g.activeInHierarchy).SelectMany (g => g.components.OfType<MonoBehaviour> ()).ToList ();
+		// The components of type T on the active objects, as they are now.
+		internal static List<T> Active<T> () => objects.Where (g => g.activeInHierarchy).SelectMany (g => g.components.OfType<T> ()).ToList ();
 
 		internal static void Run (MonoBehaviour owner, IEnumerator it, string name)
 		{
