@@ -46,8 +46,9 @@ public static class Host
 				return;
 			case "key" when w.Length == 2:
 				Input.Clear ();
-				Input.held.Add (Enum.Parse<KeyCode> (w [1]));
-				Input.pressed.Add (Enum.Parse<KeyCode> (w [1]));
+				var key = Enum.Parse<KeyCode> (w [1]);
+				Input.held.Add (key);
+				Input.pressed.Add (key);
 				Engine.Frame ();
 				return;
 			case "move" when w.Length >= 5:
