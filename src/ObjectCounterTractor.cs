@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine.UI;
 
 public class ObjectCounterTractor : MonoBehaviour
@@ -7,7 +8,7 @@ public class ObjectCounterTractor : MonoBehaviour
 
 	private Transform tempHolder;
 	private int activeVI;
-	private Collider tempCol;
+	private Queue<Collider> tempCols = new Queue<Collider> ();
 
 	/// <summary>
 	/// activeVI is the index of the first active child under the "Vehicals" object. It stays 0 if
@@ -32,9 +33,8 @@ public class ObjectCounterTractor : MonoBehaviour
 	void OnTriggerExit (Collider other)
 	{
 		if (other.gameObject.tag == "goods") {
-			tempCol = other;
-			// Only the most recently exited item is held. The delayed call destroys whatever
-			// tempCol holds when it fires.
+			tempCols.Enqueue (other);
+			// Each exited item is queued; each delayed call destroys the oldest one still queued.
 			Invoke ("Destroy", 1f);
 			tempHolder.GetChild (activeVI).GetComponent<TractorPicker> ().lifes--;
 			// Once the label shows "0", it is no longer updated.
@@ -50,6 +50,7 @@ public class ObjectCounterTractor : MonoBehaviour
 
 	public void Destroy ()
 	{
+		Collider tempCol = tempCols.Dequeue ();
 		if (tempCol != null) {
 			Destroy (tempCol.gameObject);
 		}
