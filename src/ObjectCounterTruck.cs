@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine.UI;
 
 public class ObjectCounterTruck : MonoBehaviour
@@ -7,7 +8,7 @@ public class ObjectCounterTruck : MonoBehaviour
 
 	private Transform tempHolder;
 	private int activeVI;
-	private Collider tempCol;
+	private Queue<Collider> tempCols = new Queue<Collider> ();
 
 	void Start ()
 	{
@@ -28,8 +29,8 @@ public class ObjectCounterTruck : MonoBehaviour
 	void OnTriggerExit (Collider other)
 	{
 		if (other.gameObject.tag == "goods") {
-			tempCol = other;
-			// The item is destroyed 2 seconds later. tempCol keeps only the latest item.
+			tempCols.Enqueue (other);
+			// The item is destroyed 2 seconds later; each delayed call takes the oldest queued item.
 			Invoke ("Destroy", 2f);
 			// The vehicle is looked up under this object's root, not under tempHolder. The root's
 			// children must be in the same order as the "Vehicals" children.
@@ -45,6 +46,7 @@ public class ObjectCounterTruck : MonoBehaviour
 
 	public void Destroy ()
 	{
+		Collider tempCol = tempCols.Dequeue ();
 		if (tempCol != null) {
 			Destroy (tempCol.gameObject);
 		}
