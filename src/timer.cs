@@ -10,6 +10,7 @@ public class timer : MonoBehaviour
     private Text timetext;
     private int seconds = 90000;
     private int minutes = 90000;
+    private bool timeUp;
     // Use this for initialization
     void Start()
     {
@@ -28,9 +29,10 @@ public class timer : MonoBehaviour
         minutes = guiTime / 60;
         seconds = guiTime % 60;
 
-        // Stays true for every frame in that whole second, so this runs repeatedly.
-        if (minutes == 0 && seconds == 0)
+        // Stays true for every frame in that whole second; timeUp lets the game over run once.
+        if (minutes == 0 && seconds == 0 && !timeUp)
         {
+            timeUp = true;
             PlayerPrefs.SetString("gameover", "lose");
             GameObject.Find("UIController").GetComponent<UITriger>().GameOver();
         }
