@@ -93,10 +93,10 @@ public class Menu1 : MonoBehaviour
 					hit.collider.transform.gameObject.GetComponent<SpriteRenderer> ().color = new Color (1, 1, 1, 1); 
 					if (hit.collider.transform == main.GetChild (0)) {
 						loading.gameObject.SetActive (true);
-						// The coroutine is started by name, so renaming waitttt breaks this call
-						// without any compile error. The scene loads 2 seconds after the loading
-						// panel appears.
-						StartCoroutine ("waitttt");
+						// The coroutine is started by name, so renaming loadVehicleSelection breaks
+						// this call without any compile error. The scene loads 2 seconds after the
+						// loading panel appears.
+						StartCoroutine ("loadVehicleSelection");
 					
 						main.GetChild (0).GetComponent<SpriteRenderer> ().color = new Color (1, 1, 1, 1);
 					}
@@ -137,14 +137,14 @@ public class Menu1 : MonoBehaviour
 		}
 	}
 
-	IEnumerator waitt ()
+	IEnumerator hideMain ()
 	{
 		yield return new WaitForSeconds (1f);
 		main.gameObject.SetActive (false);	
 		StopCoroutine ("waitt_RE");
 	}
 
-	IEnumerator waitttt ()
+	IEnumerator loadVehicleSelection ()
 	{
 		yield return new WaitForSeconds (2f);
 		Application.LoadLevel ("VehicleSelection");
@@ -153,7 +153,7 @@ public class Menu1 : MonoBehaviour
 	/// <summary>
 	/// Reloads the current scene after 2 seconds.
 	/// </summary>
-	IEnumerator waittt ()
+	IEnumerator reloadLevel ()
 	{
 		yield return new WaitForSeconds (2f);
 		Application.LoadLevel (Application.loadedLevel);
