@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class RotateTractorTyre : MonoBehaviour
 {
-	bool pause;
+	bool tyresFound;
 	Transform[] originalTyre = new Transform[2];
 	Transform[] dumyTyre = new Transform[6];
 
@@ -18,7 +18,7 @@ public class RotateTractorTyre : MonoBehaviour
 
 	IEnumerator wait ()
 	{
-        // Lookups start 3 seconds after Start, and Update copies nothing until pause is set.
+        // Lookups start 3 seconds after Start, and Update copies nothing until tyresFound is set.
         yield return new WaitForSeconds(3);
         originalTyre [0] = GameObject.Find ("BTire_RL").transform;
 		originalTyre [1] = GameObject.Find ("BTire_FL").transform;
@@ -31,12 +31,12 @@ public class RotateTractorTyre : MonoBehaviour
 		dumyTyre [5] = GameObject.Find ("RF_Wheel_LOD2").transform;
 
 		// Set only after all eight transforms are assigned, so Update never reads an empty slot.
-		pause = true;
+		tyresFound = true;
 	}
 
     void Update()
     {
-		if (pause) {
+		if (tyresFound) {
 			// Rear physics tyre drives four visual wheels, front drives two.
 			dumyTyre [0].rotation = originalTyre [0].rotation;
 			dumyTyre [1].rotation = originalTyre [0].rotation;
