@@ -112,7 +112,7 @@ public class LevelSelection : MonoBehaviour {
 		{
 
 			loading.SetActive(true);
-			StartCoroutine("waitandplay1");
+			StartCoroutine("waitandback");
 		}
 
 	}
@@ -132,7 +132,7 @@ public class LevelSelection : MonoBehaviour {
 		if(mhit.collider.gameObject== backButton.gameObject)
 		{
 			loading.SetActive(true);
-			StartCoroutine("waitandplay1");
+			StartCoroutine("waitandback");
 		}
 
 		if(mhit.collider.gameObject == lockDialogOkButton.gameObject)
@@ -196,7 +196,7 @@ public class LevelSelection : MonoBehaviour {
 		if(mhit.collider.gameObject == backButton.gameObject)
 		{
 			loading.gameObject.SetActive(true);
-			StartCoroutine("waitandplay1");
+			StartCoroutine("waitandback");
 			
 		}
 
@@ -241,7 +241,7 @@ public class LevelSelection : MonoBehaviour {
 		
 	}
 	
-	IEnumerator waitandplay1()
+	IEnumerator waitandback()
 	{
 		yield return new WaitForSeconds(2f);
 		
